@@ -159,20 +159,20 @@ public class WeaponManager : MonoBehaviour
         if (isGun)
         {
             GameObject bulletInstance = Instantiate(bullet);
-            bullet.GetComponent<BulletController>().shotEffect = shotEffect;
-            bullet.GetComponent<BulletController>().canvas = canvas;
+            bulletInstance.GetComponent<BulletController>().shotEffect = shotEffect;
+            bulletInstance.GetComponent<BulletController>().canvas = canvas;
             bulletInstance.transform.position = new Vector2(transform.position.x - transform.GetComponent<RectTransform>().rect.width, transform.position.y + transform.GetComponent<RectTransform>().rect.height / 2);
             bulletInstance.transform.SetParent(canvas.transform);
             if (delay == 1)
             {
                 bulletInstance = Instantiate(bullet);
-                bullet.GetComponent<BulletController>().shotEffect = shotEffect;
-                bullet.GetComponent<BulletController>().canvas = canvas;
+                bulletInstance.GetComponent<BulletController>().shotEffect = shotEffect;
+                bulletInstance.GetComponent<BulletController>().canvas = canvas;
                 bulletInstance.transform.position = new Vector2(transform.position.x - transform.GetComponent<RectTransform>().rect.width, transform.position.y - transform.GetComponent<RectTransform>().rect.height / 2);
                 bulletInstance.transform.SetParent(canvas.transform);
                 bulletInstance = Instantiate(bullet);
-                bullet.GetComponent<BulletController>().shotEffect = shotEffect;
-                bullet.GetComponent<BulletController>().canvas = canvas;
+                bulletInstance.GetComponent<BulletController>().shotEffect = shotEffect;
+                bulletInstance.GetComponent<BulletController>().canvas = canvas;
                 bulletInstance.transform.position = new Vector2(transform.position.x - transform.GetComponent<RectTransform>().rect.width, transform.position.y);
                 bulletInstance.transform.SetParent(canvas.transform);
             }
