@@ -36,7 +36,7 @@ public class GameTests
             Run(player, List + weapons[slot], "click Canvas/PanelBuy/Buy", List + weapons[slot] + "/ButtonEquip",
                 "click Canvas/PanelEquip/Slot" + slot, "click Canvas/PanelEquip/Close");
         }
-        Run(player, "click Canvas/PanelShop/Back", "click Canvas/PanelMain/Start", "click Canvas/PanelSelectMap/Stage1", "wait 0");
+        Run(player, "click Canvas/PanelShop/Back", "click Canvas/PanelMain/Start", "click Canvas/PanelSelectMap/Stage1");
         return player;
     }
 
@@ -311,7 +311,7 @@ public class GameTests
         var gameManager = GameManager.instance;
         gameManager.CheatGold();
         Run(player, List + 1, "click Canvas/PanelBuy/Buy", List + "1/ButtonEquip", "click Canvas/PanelEquip/Slot0",
-            "click Canvas/PanelShop/Back", "click Canvas/PanelMain/Start", "click Canvas/PanelSelectMap/Stage1", "wait 0");
+            "click Canvas/PanelShop/Back", "click Canvas/PanelMain/Start", "click Canvas/PanelSelectMap/Stage1");
         Assert.Equal(0, gameManager.itemList[0]._count);
 
         Fight(player, () => Monsters().Any(m => m.hp <= 0));
@@ -355,7 +355,7 @@ public class GameTests
         var player = Armed(1);
         Fight(player, () => GameManager.instance.killCount > 0);
         int gold = GameManager.instance.GetGold();
-        Run(player, "up", "click Canvas/Main", "wait 0", "click Canvas/PanelMain/Shop");
+        Run(player, "up", "click Canvas/Main", "click Canvas/PanelMain/Shop");
         var screen = player.Show();
         Assert.Equal("Main", SceneManager.GetActiveScene().name);
         Assert.Contains($"Canvas/TextGold \"{gold}\"\n", screen);

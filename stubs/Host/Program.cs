@@ -17,7 +17,13 @@ public class Player
         AudioManager.instance = null;
         Scenes.Register();
         Engine.LoadScene("Main");
-        Engine.Frame();
+        Frame();
+    }
+
+    // one frame, and the first frame of a scene that it loads, as the player shows none before that
+    static void Frame()
+    {
+        while (Engine.Frame() && !Application.quit) { }
     }
 
     public bool quit => Application.quit;
@@ -44,7 +50,7 @@ public class Player
                 return Show();
             case "wait":
                 for (int i = (int)Math.Max(1, Math.Round(Number(words[1]) * 60)); i > 0 && !quit; i--)
-                    Engine.Frame();
+                    Frame();
                 return "";
             case "click":
                 printed = Click(words[1]);
@@ -59,7 +65,7 @@ public class Player
             default:
                 return "unknown command: " + line + "\n";
         }
-        Engine.Frame();
+        Frame();
         return printed;
     }
 

@@ -57,7 +57,8 @@ namespace UnityEngine
             scenes[name]();
         }
 
-        internal static void Frame()
+        // runs one frame; true when a scene was loaded at its end
+        internal static bool Frame()
         {
             Time.frameCount++;
             foreach (var b in Behaviours())
@@ -96,7 +97,9 @@ namespace UnityEngine
                 var name = loadingScene;
                 loadingScene = null;
                 LoadScene(name);
+                return true;
             }
+            return false;
         }
 
         static List<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
