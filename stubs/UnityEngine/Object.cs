@@ -12,14 +12,14 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            var go = (obj as Component)?.gameObject ?? (GameObject)obj;
+            var go = (GameObject)obj;
             go.destroyed = true;
             Engine.destroying.Add(go);
         }
 
         public static void DontDestroyOnLoad(Object target)
         {
-            ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
+            ((GameObject)target).kept = true;
         }
 
         public static GameObject Instantiate(GameObject original)
