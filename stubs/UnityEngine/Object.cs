@@ -144,7 +144,7 @@ namespace UnityEngine
         // Start, Update and the trigger messages are found by name, whatever their access, as Unity does
         internal void Send(string message, params object[] args)
         {
-            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
+            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
     }
 
