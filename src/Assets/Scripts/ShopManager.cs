@@ -221,68 +221,66 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     public void Buy()
     {
+        bool checkBuy = false;
+
+        if (buyType == (int)ShopType.eWeapon)
         {
-            bool checkBuy = false;
-
-            if (buyType == (int)ShopType.eWeapon)
+            if (gameManager.GetGold() - buyPrice >= 0)
             {
-                if (gameManager.GetGold() - buyPrice >= 0)
-                {
-                    gameManager.DecreaseGold(buyPrice);
-                    gameManager.weaponList[buyCode]._isHave = true;
+                gameManager.DecreaseGold(buyPrice);
+                gameManager.weaponList[buyCode]._isHave = true;
 
-                    scrollSellList.transform.GetChild(buyCode).transform.Find("ButtonEquip").gameObject.SetActive(true);
-                    scrollSellList.transform.GetChild(buyCode).transform.Find("TextPrice").gameObject.SetActive(false);
-                    scrollSellList.transform.GetChild(buyCode).transform.Find("TextName").GetComponent<Text>().text = buyName + " +" + gameManager.weaponList[buyCode]._upgradeLevel;
+                scrollSellList.transform.GetChild(buyCode).transform.Find("ButtonEquip").gameObject.SetActive(true);
+                scrollSellList.transform.GetChild(buyCode).transform.Find("TextPrice").gameObject.SetActive(false);
+                scrollSellList.transform.GetChild(buyCode).transform.Find("TextName").GetComponent<Text>().text = buyName + " +" + gameManager.weaponList[buyCode]._upgradeLevel;
+
+                checkBuy = true;
+            }
+        }
+        else
+        {
+            if (isDiamond)
+            {
+                if (gameManager.GetDiamond() - buyPrice >= 0)
+                {
+                    gameManager.itemList[buyCode]._count += gameManager.itemList[buyCode]._amount;
+                    gameManager.DecreaseDiamond(buyPrice);
+
+                    gameManager.IncreaseItem(buyCode);
+
+                    // 구입 후 개수 갱신
+                    scrollSellList.transform.GetChild(buyCode + gameManager.weaponList.Count).transform.Find("TextPerformance").GetComponent<Text>().text = gameManager.itemList[buyCode]._performance + "\n\n남은 횟수 : " + gameManager.itemList[buyCode]._count + "회";
 
                     checkBuy = true;
                 }
             }
             else
             {
-                if (isDiamond)
+                if (gameManager.GetGold() - buyPrice >= 0)
                 {
-                    if (gameManager.GetDiamond() - buyPrice >= 0)
-                    {
-                        gameManager.itemList[buyCode]._count += gameManager.itemList[buyCode]._amount;
-                        gameManager.DecreaseDiamond(buyPrice);
+                    gameManager.itemList[buyCode]._count += gameManager.itemList[buyCode]._amount;
+                    gameManager.DecreaseGold(buyPrice);
 
-                        gameManager.IncreaseItem(buyCode);
+                    gameManager.IncreaseItem(buyCode);
 
-                        // 구입 후 개수 갱신
-                        scrollSellList.transform.GetChild(buyCode + gameManager.weaponList.Count).transform.Find("TextPerformance").GetComponent<Text>().text = gameManager.itemList[buyCode]._performance + "\n\n남은 횟수 : " + gameManager.itemList[buyCode]._count + "회";
+                    // 구입 후 개수 갱신
+                    scrollSellList.transform.GetChild(buyCode + gameManager.weaponList.Count).transform.Find("TextPerformance").GetComponent<Text>().text = gameManager.itemList[buyCode]._performance + "\n\n남은 횟수 : " + gameManager.itemList[buyCode]._count + "회";
 
-                        checkBuy = true;
-                    }
-                }
-                else
-                {
-                    if (gameManager.GetGold() - buyPrice >= 0)
-                    {
-                        gameManager.itemList[buyCode]._count += gameManager.itemList[buyCode]._amount;
-                        gameManager.DecreaseGold(buyPrice);
-
-                        gameManager.IncreaseItem(buyCode);
-
-                        // 구입 후 개수 갱신
-                        scrollSellList.transform.GetChild(buyCode + gameManager.weaponList.Count).transform.Find("TextPerformance").GetComponent<Text>().text = gameManager.itemList[buyCode]._performance + "\n\n남은 횟수 : " + gameManager.itemList[buyCode]._count + "회";
-
-                        checkBuy = true;
-                    }
+                    checkBuy = true;
                 }
             }
-
-            if (checkBuy != false)
-            {
-                gameManager.totalBuyCount++;
-
-                if (GameManager.instance.isSound == true)
-                    AudioManager.instance.sourceBuy.Play();
-            }
-            else
-                if (GameManager.instance.isSound == true)
-                AudioManager.instance.sourceBuyFailed.Play();
         }
+
+        if (checkBuy)
+        {
+            gameManager.totalBuyCount++;
+
+            if (GameManager.instance.isSound == true)
+                AudioManager.instance.sourceBuy.Play();
+        }
+        else
+            if (GameManager.instance.isSound == true)
+                AudioManager.instance.sourceBuyFailed.Play();
 
         CloseBuy();
     }
