@@ -62,15 +62,15 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     public void ShowAll()
     {
-        int s = 0;
+        int shownCount = 0;
 
         for (int i = 0; i < scrollSellList.transform.childCount; ++i)
         {
             scrollSellList.transform.GetChild(i).gameObject.SetActive(true);
-            s++;
+            shownCount++;
         }
 
-        scrollSellList.GetComponent<RectTransform>().offsetMin = new Vector2(0, -212 * (s - 3));
+        scrollSellList.GetComponent<RectTransform>().offsetMin = new Vector2(0, -212 * (shownCount - 3));
         scrollSellList.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
     }
 
@@ -79,14 +79,14 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     public void ShowWeapon()
     {
-        int s = 0;
+        int shownCount = 0;
 
         for (int i = 0; i < scrollSellList.transform.childCount; ++i)
         {
             if (scrollSellList.transform.GetChild(i).tag == "Weapon")
             {
                 scrollSellList.transform.GetChild(i).gameObject.SetActive(true);
-                s++;
+                shownCount++;
             }
             else
             {
@@ -94,7 +94,7 @@ public class ShopManager : MonoBehaviour
             }
         }
 
-        scrollSellList.GetComponent<RectTransform>().offsetMin = new Vector2(0, -212 * (s - 3));
+        scrollSellList.GetComponent<RectTransform>().offsetMin = new Vector2(0, -212 * (shownCount - 3));
         scrollSellList.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
     }
 
@@ -103,20 +103,20 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     public void ShowItem()
     {
-        int s = 0;
+        int shownCount = 0;
 
         for (int i = 0; i < scrollSellList.transform.childCount; ++i)
         {
             if (scrollSellList.transform.GetChild(i).tag == "Item")
             {
                 scrollSellList.transform.GetChild(i).gameObject.SetActive(true);
-                s++;
+                shownCount++;
             }
             else
                 scrollSellList.transform.GetChild(i).gameObject.SetActive(false);
         }
 
-        scrollSellList.GetComponent<RectTransform>().offsetMin = new Vector2(0, -212 * (s - 3));
+        scrollSellList.GetComponent<RectTransform>().offsetMin = new Vector2(0, -212 * (shownCount - 3));
         scrollSellList.GetComponent<RectTransform>().offsetMax = new Vector2(0, 0);
     }
 
