@@ -30,7 +30,7 @@ public class WeaponManager : MonoBehaviour
     private Sprite[] weaponImage = new Sprite[15];
 
     public int selectedWeapon;
-    private int gun, currentAttackCount;
+    private int weaponCode, currentAttackCount;
     private float angle = 2f,delay = 1f;
     private bool isClick, isAttack, isWait, isGun;
     public bool isClear;
@@ -142,7 +142,7 @@ public class WeaponManager : MonoBehaviour
         isGun = gameManager.weaponList[gameManager.GetEquipWeapon(index)]._isGun;
         angle = gameManager.weaponList[gameManager.GetEquipWeapon(index)]._angle;
         delay = gameManager.weaponList[gameManager.GetEquipWeapon(index)]._delay;
-        gun = gameManager.GetEquipWeapon(index);
+        weaponCode = gameManager.GetEquipWeapon(index);
         gameManager.ChangeSelectAd(gameManager.GetEquipWeapon(index));
         weaponSource.clip = weaponClip[gameManager.GetEquipWeapon(index)];
     }
