@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The jobs of the game, played through the host as a player would: commands, clicks and the screen.
+// The game, played through the host as a player would: commands, clicks and the screen.
 // One class: the game and the engine stand-in are static, so the tests run one at a time.
 public class GameTests
 {
